@@ -83,7 +83,7 @@ public class EnemyAI : MonoBehaviour {
 		if (target.transform.position.x <= transform.position.x) {
 			transform.rotation = new Quaternion(0, 180, 0, 0);
 		} else if (target.transform.position.x >= transform.position.x) {
-			transform.rotation = new Quaternion (0, 0, 0, 0);
+			transform.rotation = new Quaternion (0, 0, 0, 1);
 		}
 	}
 
