@@ -11,23 +11,23 @@ public static class Scenes {
 		Add("mainScene1", () => {
 			GameObject player = TownPlayer();
 			Follow(player);
-			Door("Church", -4, "Church", player);
-			Door("Blacksmith", 0, "Blacksmith", player);
-			Door("Arena", 4, "Arena", player);
+			Door("Church", -4, 3, "Church", player);
+			Door("Blacksmith", 0, 3, "Blacksmith", player);
+			Door("Arena", 4, 3, "Arena", player);
 		});
-		Add("Church", () => Door("Church", -4, "mainScene1", TownPlayer()));
+		Add("Church", () => Door("Church", -4, 3, "mainScene1", TownPlayer()));
 		Add("Blacksmith", () => {
 			TownPlayer();
 			Make("Shop", 0, 3).AddComponent<ShopMenu>().sceneName = "mainScene1";
 		});
 		Add("Arena", () => {
 			GameObject player = Body("Player", 0, 0);
+			player.tag = "Player";
 			ArenaCombatControl control = player.AddComponent<ArenaCombatControl>();
 			SetSpeed(control);
 			control.weapons = Weapons(6);
 			player.AddComponent<Collisions>();
 			GameObject enemy = Body("Enemy", -2, 0);
-			enemy.tag = "Untagged";
 			Box(enemy, true);
 			enemy.AddComponent<EnemyAI>();
 			enemy.AddComponent<Collisions>();
@@ -35,7 +35,7 @@ public static class Scenes {
 			ground.tag = "ground";
 			ground.transform.localScale = new Vector3(30, 1, 1);
 			Follow(player);
-			Door("Arena", 8, "mainScene1", player).transform.position.y = 0;
+			Door("Arena", 8, 0, "mainScene1", player);
 		});
 	}
 
@@ -59,7 +59,6 @@ public static class Scenes {
 
 	private static GameObject Body(string name, float x, float y) {
 		GameObject body = Box(Make(name, x, y), false);
-		body.tag = "Player";
 		body.AddComponent<Rigidbody2D>();
 		body.AddComponent<Animator>();
 		return body;
@@ -67,6 +66,7 @@ public static class Scenes {
 
 	private static GameObject TownPlayer() {
 		GameObject player = Body("Player", 0, 0);
+		player.tag = "Player";
 		player.GetComponent<Rigidbody2D>().gravityScale = 0;
 		PlayerMovement movement = player.AddComponent<PlayerMovement>();
 		SetSpeed(movement);
@@ -81,14 +81,13 @@ public static class Scenes {
 	}
 
 	// The three spawn points stand one in front of each town door.
-	private static GameObject Door(string tag, float x, string sceneName, GameObject player) {
-		GameObject door = Box(Make(tag + " door", x, 3), true);
+	private static void Door(string tag, float x, float y, string sceneName, GameObject player) {
+		GameObject door = Box(Make(tag + " door", x, y), true);
 		door.tag = tag;
 		EnterDoor enter = door.AddComponent<EnterDoor>();
 		enter.sceneName = sceneName;
 		enter.player = player;
 		enter.spawnPoint = new[] { -4f, 0, 4 }.Select(spawnX => Make("Spawn point", spawnX, 1.5f).transform).ToArray();
-		return door;
 	}
 
 	// Private [SerializeField] speed, set as Unity's serializer does.
@@ -115,8 +114,9 @@ public static class Program {
 		string line;
 		while ((line = System.Console.ReadLine()) != null) {
 			string[] words = line.Split(' ', System.StringSplitOptions.RemoveEmptyEntries);
-			bool counted = words.Length > 0 && int.TryParse(words[0], out int count);
-			for (int i = 0; i < (counted ? int.Parse(words[0]) : 1); i++) {
+			int count = 1;
+			bool counted = words.Length > 0 && int.TryParse(words[0], out count);
+			for (int i = 0; i < (counted ? count : 1); i++) {
 				Frame(words.Skip(counted ? 1 : 0).ToArray());
 			}
 		}
