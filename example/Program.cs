@@ -105,7 +105,8 @@ public static class Program {
 		if (args.Length > 1 && args[0] == "menu") {
 			if (!EditorApplication.ExecuteMenuItem(args[1])) System.Console.WriteLine("No menu item " + args[1]);
 			Object selected = Selection.activeObject;
-			if (selected) System.Console.WriteLine(selected.GetType().Name + " " + selected.name + " in " + AssetDatabase.GetAssetPath(selected) + ": " + System.IO.File.ReadAllText(AssetDatabase.GetAssetPath(selected)));
+			string path = AssetDatabase.GetAssetPath(selected);
+			if (selected) System.Console.WriteLine(selected.GetType().Name + " " + selected.name + " in " + path + ": " + System.IO.File.ReadAllText(path));
 			return;
 		}
 		Scenes.Register();
@@ -116,8 +117,9 @@ public static class Program {
 			string[] words = line.Split(' ', System.StringSplitOptions.RemoveEmptyEntries);
 			int count = 1;
 			bool counted = words.Length > 0 && int.TryParse(words[0], out count);
+			string[] keys = words.Skip(counted ? 1 : 0).ToArray();
 			for (int i = 0; i < (counted ? count : 1); i++) {
-				Frame(words.Skip(counted ? 1 : 0).ToArray());
+				Frame(keys);
 			}
 		}
 	}
