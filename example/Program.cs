@@ -27,10 +27,11 @@ public static class Scenes {
 			SetSpeed(control);
 			control.weapons = Weapons(6);
 			player.AddComponent<Collisions>();
+			Sword(player);
 			GameObject enemy = Body("Enemy", -2, 0);
-			Box(enemy, true);
 			enemy.AddComponent<EnemyAI>();
 			enemy.AddComponent<Collisions>();
+			Sword(enemy);
 			GameObject ground = Box(Make("Ground", 0, -1), false);
 			ground.tag = "ground";
 			ground.transform.localScale = new Vector3(30, 1, 1);
@@ -62,6 +63,13 @@ public static class Scenes {
 		body.AddComponent<Rigidbody2D>();
 		body.AddComponent<Animator>();
 		return body;
+	}
+
+	// A weapon's trigger in front of its holder, as a child that turns with it.
+	private static void Sword(GameObject holder) {
+		GameObject sword = Box(Make(holder.name + " sword", 0.75f, 0), true);
+		sword.tag = "Weapon";
+		sword.transform.SetParent(holder.transform, false);
 	}
 
 	private static GameObject TownPlayer() {

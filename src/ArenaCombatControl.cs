@@ -111,10 +111,10 @@ public class ArenaCombatControl : MonoBehaviour {
 		if (location.x < -4 || location.x > 5) {
 			transform.localRotation = Quaternion.Euler (0, 0, 0);
 
-		} else if (EulerAngles.z > 90) {
+		} else if (EulerAngles.z > 90 && EulerAngles.z <= 180) {
 			EulerAngles.z = Mathf.Clamp (0, 0, 0);
 			transform.rotation = Quaternion.Euler (EulerAngles);
-		} else if (EulerAngles.z < -90) {
+		} else if (EulerAngles.z > 180 && EulerAngles.z < 270) {
 			EulerAngles.z = Mathf.Clamp (0, 0, 0);
 			transform.rotation = Quaternion.Euler (EulerAngles);
 		} 

@@ -17,9 +17,9 @@ public class CameraMovement : MonoBehaviour {
 		if (follow) { //if not null, then
 			// Each frame covers 10% of the remaining gap, so the follow speed depends on the frame
 			// rate.
-			transform.position = Vector3.Lerp (transform.position, follow.position, 0.1f) +
+			transform.position = Vector3.Lerp (transform.position, follow.position +
 			//slightly adjust the height of the camera, as well as its distance from the scene
-			new Vector3 (0, 0.08f, -10f);
+			new Vector3 (0, 0.08f, -10f), 0.1f);
 		}
 	}
 }

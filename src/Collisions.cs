@@ -14,9 +14,8 @@ public class Collisions : MonoBehaviour {
 		}
 	}
 	private void OnTriggerEnter2D(Collider2D col) {
-		// This checks this object's own tag, not the collider's. Any other trigger costs one
-		// point, so ten hits reach zero.
-		if (tag == "Weapon") {
+		// Only a weapon's trigger costs one point, so ten hits reach zero.
+		if (col.tag != "Weapon") {
 			return;
 		} else
 			hitpoints--;
@@ -27,6 +26,6 @@ public class Collisions : MonoBehaviour {
 			SceneManager.LoadScene ("mainScene1");
 
 		} else 
-			Destroy (this);
+			Destroy (gameObject);
 	}
 }

@@ -9,9 +9,7 @@ public class CreateWeapon {
 	[MenuItem("Assets/Create/New Weapon")]
 	public static void MakeWeapon() { //whenever you click the new create new weapon menu item
 		WeaponStats weapon = ScriptableObject.CreateInstance<WeaponStats>(); //initiates the a new instance of weaponStats, inherits ScriptableObject
-		// The path is fixed, so running this again replaces a NewWeapon.asset that has not been
-		// renamed.
-		AssetDatabase.CreateAsset(weapon, "Assets/NewWeapon.asset"); //creates a type of asset, and a pathway for the new asset
+		AssetDatabase.CreateAsset(weapon, AssetDatabase.GenerateUniqueAssetPath("Assets/NewWeapon.asset")); //creates a type of asset, and a pathway for the new asset
 		AssetDatabase.SaveAssets(); //if you make it a prefab without saving assets, it won't update, and will say that it's not connected
 
 		EditorUtility.FocusProjectWindow (); //focus the project window

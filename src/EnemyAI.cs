@@ -46,13 +46,13 @@ public class EnemyAI : MonoBehaviour {
 
 		
 	public bool isPlayerAttacking() {
-		// False only in the frame Space is pressed within 5 units. Through branch0 that leads to
-		// attack, and to run otherwise.
+		// True only in the frame Space is pressed within 5 units. Through branch0 that leads to
+		// run, and to attack otherwise.
 		if(Input.GetKeyDown(KeyCode.Space)&& (Vector3.Distance(transform.position, target.position) < 5)){
-			return false;
+			return true;
 		}
 		else {
-			return true;
+			return false;
 	}
 
 }
@@ -81,7 +81,7 @@ public class EnemyAI : MonoBehaviour {
 			speed * Time.deltaTime);//duration
 		
 		if (target.transform.position.x <= transform.position.x) {
-			transform.rotation = new Quaternion(0, 180, 0, 0);
+			transform.rotation = new Quaternion(0, 1, 0, 0);
 		} else if (target.transform.position.x >= transform.position.x) {
 			transform.rotation = new Quaternion (0, 0, 0, 1);
 		}

@@ -86,16 +86,16 @@ public class PlayerMovement : MonoBehaviour {
 
 		Vector3 location = transform.localPosition;
 
-		// Outside x from -4 to 5 the body is reset upright. Inside that range, a z tilt above 90
-		// degrees is reset to 0.
+		// Outside x from -4 to 5 the body is reset upright. Inside that range, a z tilt of more than 90
+		// degrees either way is reset to 0.
 		if (location.x < -4 || location.x > 5) {
 			transform.localRotation = Quaternion.Euler (0, 0, 0);
 
-		} else if (EulerAngles.z > 90) {
+		} else if (EulerAngles.z > 90 && EulerAngles.z <= 180) {
 			EulerAngles.z = Mathf.Clamp (0, 0, 0);
 			transform.rotation = Quaternion.Euler (EulerAngles);
 		} 
-		else if (EulerAngles.z < -90) {
+		else if (EulerAngles.z > 180 && EulerAngles.z < 270) {
 			EulerAngles.z = Mathf.Clamp (0, 0, 0);
 			transform.rotation = Quaternion.Euler (EulerAngles);
 		} 

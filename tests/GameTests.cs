@@ -96,7 +96,7 @@ public class GameTests {
 		Run(1);
 		Assert.Equal(5.4, camera.GetComponent<Camera>().orthographicSize, 3);
 		Assert.Equal(from.x + (to.x - from.x) * 0.1, camera.position.x, 3);
-		Assert.Equal(from.y + (to.y - from.y) * 0.1 + 0.08, camera.position.y, 3);
+		Assert.Equal(from.y + (to.y + 0.08 - from.y) * 0.1, camera.position.y, 3);
 	}
 
 	[Fact]
@@ -119,35 +119,35 @@ public class GameTests {
 		Assert.Equal("mainScene1", SceneManager.loadedScene);
 	}
 
-	[Fact]
-	public void TenTriggersKillButAWeaponTakesNoHits() {
+	// Left of the enemy the player's sword hits it; right of it, the enemy's sword hits the player.
+	[Theory]
+	[InlineData(-1.2f, "Arena")]
+	[InlineData(1.2f, "mainScene1")]
+	public void TenSwordHitsKillTheEnemyOrSendThePlayerToTheTownButADoorCostsNothing(float side, string scene) {
 		GameObject player = Load("Arena"), enemy = GameObject.Find("Enemy");
 		Object.Destroy(enemy.GetComponent<EnemyAI>());
-		Collisions enemyHits = enemy.GetComponent<Collisions>();
-		player.tag = "Weapon";
-		Touch(player, enemy, 9);
-		Assert.True(enemyHits);
-		Touch(player, enemy, 1);
-		Assert.False(enemyHits);
-		Assert.True(GameObject.Find("Enemy"));
-		player.tag = "Player";
-		Touch(player, enemy, 9);
+		enemy.transform.rotation = new Quaternion(0, 0, 0, 1);
+		Vector3 hit = enemy.transform.position + new Vector3(side, 0, 0);
+		Touch(player, hit, 9);
+		Touch(player, new Vector3(8, 0, 0), 10);
 		Assert.Equal("Arena", SceneManager.loadedScene);
-		Touch(player, enemy, 1);
-		Assert.Equal("mainScene1", SceneManager.loadedScene);
+		Assert.True(GameObject.Find("Enemy"));
+		Touch(player, hit, 1);
+		Assert.Equal(scene, SceneManager.loadedScene);
+		Assert.False(GameObject.Find("Enemy sword"));
 	}
 
-	private static void Touch(GameObject player, GameObject other, int times) {
+	private static void Touch(GameObject player, Vector3 at, int times) {
 		for (int i = 0; i < times; i++) {
-			player.transform.position = other.transform.position + new Vector3(3, 0, 0);
+			player.transform.position = at + new Vector3(3, 0, 0);
 			Run(1);
-			player.transform.position = other.transform.position;
+			player.transform.position = at;
 			Run(1);
 		}
 	}
 
 	[Fact]
-	public void EnemyWalksToThePlayerAndAttacksOnlyWhenSpaceIsPressedInRange() {
+	public void EnemyWalksToThePlayerFacingItAndAttacksInRangeUnlessSpaceIsPressed() {
 		GameObject player = Load("Arena"), enemy = GameObject.Find("Enemy");
 		player.transform.position = new Vector3(3, 0, 0);
 		Run(1);
@@ -156,27 +156,29 @@ public class GameTests {
 		Assert.Equal(x + 0.1, enemy.transform.position.x, 3);
 		Assert.True(Animator("Enemy").GetBool("speed"));
 		Assert.Equal(0, enemy.transform.rotation.eulerAngles.y);
+		player.transform.position = new Vector3(-6, 0, 0);
+		Run(2);
+		Assert.InRange(GameObject.Find("Enemy sword").transform.position.x - enemy.transform.position.x, -0.9, -0.6);
 		player.transform.position = enemy.transform.position + new Vector3(1, 0, 0);
-		Run(1);
+		Run(1, "space");
 		Assert.False(Animator("Enemy").GetBool("attack"));
 		enemy.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
 		player.transform.position = enemy.transform.position + new Vector3(1, 0, 0);
-		Run(1, "space");
+		Run(1);
 		Assert.True(Animator("Enemy").GetBool("attack"));
 		Assert.Equal(0, enemy.GetComponent<Rigidbody2D>().velocity.x);
 	}
 
 	[Fact]
-	public void NewWeaponMenuItemWritesSelectsAndReplacesTheAsset() {
+	public void NewWeaponMenuItemWritesAndSelectsAnAssetBesideTheLastOne() {
+		if (Directory.Exists("Assets")) Directory.Delete("Assets", true);
 		Assert.True(EditorApplication.ExecuteMenuItem("Assets/Create/New Weapon"));
 		Object first = Selection.activeObject;
 		Assert.True(EditorApplication.ExecuteMenuItem("Assets/Create/New Weapon"));
 		WeaponStats weapon = Assert.IsType<WeaponStats>(Selection.activeObject);
-		Assert.NotSame(first, weapon);
-		Assert.Equal("NewWeapon", weapon.name);
-		Assert.Equal("Assets/NewWeapon.asset", AssetDatabase.GetAssetPath(weapon));
-		Assert.Null(AssetDatabase.GetAssetPath(first));
-		Assert.Contains("\"damageMax\"", File.ReadAllText("Assets/NewWeapon.asset"));
+		Assert.Equal("NewWeapon 1", weapon.name);
+		Assert.Equal("Assets/NewWeapon.asset", AssetDatabase.GetAssetPath(first));
+		Assert.Contains("\"damageMax\"", File.ReadAllText("Assets/NewWeapon 1.asset"));
 	}
 
 	[Fact]

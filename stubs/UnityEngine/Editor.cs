@@ -25,6 +25,12 @@ namespace UnityEditor {
 			asset.name = Path.GetFileNameWithoutExtension(path);
 			assets[path] = asset;
 		}
+		// Unity's form: a number is put after the name until no asset or file has the path.
+		public static string GenerateUniqueAssetPath(string path) {
+			string unique = path;
+			for (int i = 1; assets.ContainsKey(unique) || File.Exists(unique); i++) unique = Path.ChangeExtension(path, null) + " " + i + Path.GetExtension(path);
+			return unique;
+		}
 		public static string GetAssetPath(Object asset) {
 			return assets.FirstOrDefault(a => a.Value == asset).Key;
 		}

@@ -13,6 +13,8 @@ namespace UnityEngine {
 
 		public static void Destroy(Object obj) {
 			obj.destroyed = true;
+			(obj as GameObject)?.components.ForEach(Destroy);
+			if (obj is Transform transform) GameObject.all.Where(g => g.transform.parent == transform).ToList().ForEach(Destroy);
 		}
 		public static T[] FindObjectsOfType<T>() where T : Component {
 			return GameObject.all.SelectMany(g => g.components).OfType<T>().Where(c => c).ToArray();
@@ -42,7 +44,7 @@ namespace UnityEngine {
 			return components.OfType<T>().FirstOrDefault(c => c);
 		}
 		public static GameObject Find(string name) {
-			return all.Find(g => g.name == name);
+			return all.Find(g => g && g.name == name);
 		}
 	}
 
@@ -69,6 +71,14 @@ namespace UnityEngine {
 		public Vector3 localScale = new Vector3(1, 1, 1);
 		public Vector3 localPosition { get { return position; } set { position = value; } }
 		public Quaternion localRotation { get { return rotation; } set { rotation = value; } }
+		public Transform parent;
+		internal Vector3 offset;
+
+		// Only as worldPositionStays false: the position held now is kept as the offset from the parent.
+		public void SetParent(Transform parent, bool worldPositionStays) {
+			this.parent = parent;
+			offset = position;
+		}
 	}
 
 	public class ScriptableObject : Object {
@@ -123,6 +133,7 @@ namespace UnityEngine {
 			this.z = z;
 			this.w = w;
 		}
+		public static implicit operator N.Quaternion(Quaternion q) { return new N.Quaternion(q.x, q.y, q.z, q.w); }
 		// Unity's order: z first, then x, then y, as System.Numerics' roll, pitch, yaw.
 		public static Quaternion Euler(float x, float y, float z) {
 			N.Quaternion q = N.Quaternion.CreateFromYawPitchRoll(Radians(y), Radians(x), Radians(z));
@@ -198,6 +209,7 @@ namespace UnityEngine {
 
 	public class Collider2D : Component {
 		public bool isTrigger;
+		public Rigidbody2D attachedRigidbody { get { return GetComponent<Rigidbody2D>() ?? transform.parent?.GetComponent<Rigidbody2D>(); } }
 	}
 
 	public class Collision2D {
@@ -258,13 +270,16 @@ namespace UnityEngine {
 				body.transform.position.x += body.velocity.x * Time.deltaTime;
 				body.transform.position.y += body.velocity.y * Time.deltaTime;
 			}
+			foreach (Transform child in Object.FindObjectsOfType<Transform>().Where(t => t.parent)) {
+				child.position = (N.Vector3)child.parent.position + N.Vector3.Transform((N.Vector3)child.offset * child.parent.localScale, child.parent.rotation);
+			}
 			Collider2D[] colliders = Object.FindObjectsOfType<Collider2D>();
 			HashSet<(Collider2D, Collider2D)> now = new HashSet<(Collider2D, Collider2D)>();
 			for (int i = 0; i < colliders.Length; i++) {
 				for (int j = i + 1; j < colliders.Length; j++) {
 					Collider2D a = colliders[i], b = colliders[j];
-					Rigidbody2D bodyA = a.GetComponent<Rigidbody2D>(), bodyB = b.GetComponent<Rigidbody2D>();
-					if (a.gameObject == b.gameObject || bodyA == null && bodyB == null || !Overlap(a, b)) continue;
+					Rigidbody2D bodyA = a.attachedRigidbody, bodyB = b.attachedRigidbody;
+					if (bodyA == bodyB || !Overlap(a, b)) continue;
 					bool entered = !touching.Contains((a, b));
 					now.Add((a, b));
 					if (a.isTrigger || b.isTrigger) {
@@ -319,7 +334,6 @@ namespace UnityEngine.SceneManagement {
 		internal static void LoadPending() {
 			if (pending == null) return;
 			foreach (GameObject gameObject in GameObject.all) {
-				gameObject.components.ForEach(Object.Destroy);
 				Object.Destroy(gameObject);
 			}
 			GameObject.all.Clear();
